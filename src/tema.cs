@@ -190,9 +190,8 @@ public class tema : MonoBehaviour
             // Entity's armature is switched together with anim so later animations play on the
             // visible model.
             anim = ent.armature = gmbikini.GetComponent<UnityArmatureComponent>();
-            // Starting from the base name avoids stacking "Bikini" on repeated pool switches,
-            // because the else branch resets it.
-            ent.characterName = ent.characterName+"Bikini";
+            // Starting from the base name avoids stacking "Bikini" on repeated pool switches.
+            ent.characterName = nombre[ent.characterNumber]+"Bikini";
         }
         else
         {
