@@ -14,30 +14,30 @@ using static Scenes;
 static class Program
 {
     static GameObject hovered;
+    static bool quit;
     static Dictionary<GameObject, string[]> shown = new Dictionary<GameObject, string[]>();
 
     static void Main()
     {
-        bool quit = false;
         Application.quitting += () => quit = true;
         Register();
         SceneManager.LoadScene(0);
-        RunFrames(() => quit);
+        RunFrames();
         Console.WriteLine("Type a command; an unknown one lists the commands of the scene.");
         for (string line; !quit && (line = Console.ReadLine()) != null;)
         {
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) continue;
             var commands = Commands();
-            var numbers = words.Skip(1).Select(w => int.TryParse(w, out var n) ? n : -99).ToArray();
-            if (!commands.TryGetValue(words[0], out var command) || numbers.Length < command.args || numbers.Contains(-99))
+            var numbers = words.Skip(1).Select(w => int.TryParse(w, out var n) ? n : (int?)null).ToArray();
+            if (!commands.TryGetValue(words[0], out var command) || numbers.Length < command.args || numbers.Contains(null))
             {
                 Console.WriteLine("Commands here: " + string.Join(", ", commands.Select(c => c.Key + string.Concat(Enumerable.Repeat(" N", c.Value.args)))));
                 continue;
             }
-            try { command.run(numbers); }
+            try { command.run(numbers.Select(n => n.Value).ToArray()); }
             catch (Exception e) when (e is IndexOutOfRangeException || e is KeyNotFoundException || e is ArgumentException) { Console.WriteLine("No such button here."); continue; }
-            RunFrames(() => quit);
+            RunFrames();
         }
     }
 
@@ -119,10 +119,10 @@ static class Program
         onClick();
     }
 
-    static void RunFrames(Func<bool> quit)
+    static void RunFrames()
     {
-        for (int i = 0; i < 60 && !quit(); i++) Host.Step(0.05f);
-        if (quit()) return;
+        for (int i = 0; i < 60 && !quit; i++) Host.Step(0.05f);
+        if (quit) return;
         var scene = SceneManager.GetActiveScene().name;
         Console.WriteLine($"== {scene}");
         if (scene == "juego") PrintBoard();

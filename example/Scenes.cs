@@ -192,7 +192,7 @@ public static class Scenes
         List.bt = Themes.Select(name => Add<Button>(Make(name + " theme", lteme))).ToArray();
         foreach (var b in List.bt) b.interactable = false;
         List.imgbt = List.bt.Select(b => Add<Image>(b.gameObject)).ToArray();
-        for (int i = 0; i < Themes.Length; i++) List.imgbt[i].sprite = Art(Themes[i] + " theme", 1)[0];
+        for (int i = 0; i < Themes.Length; i++) List.imgbt[i].sprite = Named(Themes[i] + " theme");
         List.img = Add<Image>(Make("chosen theme", lteme));
         Back = Add<act>(Make("way back", root));
     }
@@ -212,8 +212,8 @@ public static class Scenes
         Gallery.botonnormal = Characters.Select(c => Make(c + " button", root)).ToArray();
         Gallery.botintro = Characters.Select(c => Make(c + " intro button", root)).ToArray();
         Gallery.imgbot = Gallery.botonnormal.Select(b => Add<Image>(b)).ToArray();
-        Gallery.sprnor = Characters.Select(c => Art(c + " button", 1)[0]).ToArray();
-        Gallery.sprvik = Characters.Select(c => Art(c + " button chosen", 1)[0]).ToArray();
+        Gallery.sprnor = Characters.Select(c => Named(c + " button")).ToArray();
+        Gallery.sprvik = Characters.Select(c => Named(c + " button chosen")).ToArray();
         Gallery.botfinal = Make("final button", root);
     }
 
@@ -255,8 +255,7 @@ public static class Scenes
         Ending.animacionn = Add<UnityArmatureComponent>(image);
         Ending.OnMouse = "final";
         Ending.DesMouse = "final alt";
-        var art = Art("ending", 3);
-        (Ending.finaluno, Ending.finaldos, Ending.finaltres) = (art[0], art[1], art[2]);
+        (Ending.finaluno, Ending.finaldos, Ending.finaltres) = (Named("ending 1"), Named("ending 2"), Named("ending 3"));
     }
 
     static GameObject Make(string name, GameObject parent, bool active = true)
@@ -284,7 +283,9 @@ public static class Scenes
         return star;
     }
 
-    /// <summary>Blank placeholder sprites, one a theme unless a count is given.</summary>
-    static Sprite[] Art(string name, int count = 6) =>
-        Enumerable.Range(0, count).Select(i => new Sprite { name = count == 6 ? name + " " + Themes[i] : count == 1 ? name : name + " " + (i + 1) }).ToArray();
+    /// <summary>A blank placeholder sprite.</summary>
+    static Sprite Named(string name) => new Sprite { name = name };
+
+    /// <summary>Placeholder sprites, one a theme.</summary>
+    static Sprite[] Art(string name) => Themes.Select(theme => Named(name + " " + theme)).ToArray();
 }

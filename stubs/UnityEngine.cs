@@ -29,7 +29,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => other is Object o && this == o;
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
     }
 
     public class GameObject : Object
@@ -92,7 +91,7 @@ namespace UnityEngine
         internal override bool Dead => gameObject is null ? destroyed : gameObject.Dead;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public virtual Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
@@ -193,7 +192,6 @@ namespace UnityEngine
             return current + (target - current) * (maxDistanceDelta / distance);
         }
 
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
     public static class Mathf
@@ -216,7 +214,6 @@ namespace UnityEngine
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public override string ToString() => $"RGBA({r:0.##}, {g:0.##}, {b:0.##}, {a:0.##})";
     }
 
     public class Sprite : Object { }
