@@ -1,6 +1,6 @@
 // The host's part, as Unity's player would do it: loads the main menu, reads one command a line,
-// each standing for a click of the player's, calls what the scene's button would call, runs
-// frames for three simulated seconds and prints what the screen shows.
+// each standing for a click of the player's, calls what the scene's button would call (only while
+// the player could press it), runs frames for three simulated seconds and prints what the screen shows.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,6 +36,7 @@ static class Program
                 continue;
             }
             try { command.run(numbers.Select(n => n.Value).ToArray()); }
+            catch (CannotPress) { Console.WriteLine("That button can't be pressed now."); continue; }
             catch (Exception e) when (e is IndexOutOfRangeException || e is KeyNotFoundException || e is ArgumentException) { Console.WriteLine("No such button here."); continue; }
             RunFrames();
         }
@@ -48,34 +49,34 @@ static class Program
         switch (SceneManager.GetActiveScene().name)
         {
             case "MainMenu":
-                c["hover"] = (1, n => Point(Botons[n[0]].gameObject, false));
-                c["open"] = (1, n => Point(Botons[n[0]].gameObject, true));
-                c["play"] = (1, n => Click(Option(n[0], 0), () => Menu.Jugar(n[0])));
-                c["prizes"] = (1, n => Click(Option(n[0], 1), () => Menu.ChangePremio(n[0])));
-                c["pool"] = (1, n => Click(Option(n[0], 2), () => Menu.JugarPool(n[0])));
+                c["hover"] = (1, n => Point(Shown(Botons[n[0]].gameObject), false));
+                c["open"] = (1, n => Point(Shown(Botons[n[0]].gameObject), true));
+                c["play"] = (1, n => Open(n[0], 0, () => Menu.Jugar(n[0])));
+                c["prizes"] = (1, n => Open(n[0], 1, () => Menu.ChangePremio(n[0])));
+                c["pool"] = (1, n => Open(n[0], 2, () => Menu.JugarPool(n[0])));
                 c["gallery"] = (0, n => Menu.ChangeScene(2));
                 c["credits"] = (0, n => Menu.ChangeScene2("Creditos"));
                 c["thanks"] = (0, n => Click(Menu.botongracias, Menu.EscenaAgradecimientos));
                 c["next"] = (0, n => { Intro.Cambiar(); Intro1.Cambiar(); });
-                c["popup"] = (0, n => Popup.Click());
+                c["popup"] = (0, n => Click(Popup.gameObject, Popup.Click));
                 c["unlock"] = (1, n => Menu.posdesblo = n[0]);
                 c["reset"] = (0, n => Menu.reiniciardatos = true);
                 c["quit"] = (0, n => Navigation.cerrar());
                 break;
             case "juego":
                 c["click"] = (2, n => Host.Press(Tiles[(n[0], n[1])].transform.position));
-                c["theme"] = (1, n => { Theme.Cambiar(n[0]); if (List.gameObject.activeInHierarchy) List.Cerrar(n[0]); });
+                c["theme"] = (1, n => Click(List.abierto ? List.bt[n[0]].gameObject : null, () => { Theme.Cambiar(n[0]); List.Cerrar(n[0]); }));
                 c["list"] = (0, n => List.Click());
                 c["again"] = (0, n => Cat.ReloadScene());
                 c["prizes"] = (0, n => Cat.ChangeScene(2));
                 c["menu"] = (0, n => Back.Activarputa());
                 break;
             case "Premios":
-                c["show"] = (1, n => Gallery.MostrarPremios(n[0]));
+                c["show"] = (1, n => Click(Gallery.botonnormal[n[0]], () => Gallery.MostrarPremios(n[0])));
                 c["pick"] = (1, n => Gallery.MostrarPremios2(n[0]));
-                c["final"] = (0, n => Gallery.MostrarPremiofinal());
-                c["intro"] = (1, n => Gallery.MostrarIntros(n[0]));
-                c["award"] = (1, n => awards[n[0]]());
+                c["final"] = (0, n => Click(Gallery.botfinal, Gallery.MostrarPremiofinal));
+                c["intro"] = (1, n => Click(Gallery.botintro[n[0]], () => Gallery.MostrarIntros(n[0])));
+                c["award"] = (1, n => { Shown(Gallery.botonnormal[n[0]]); awards[n[0]](); });
                 c["menu"] = (0, n => Navigation.scenacambia());
                 break;
             case "Creditos":
@@ -90,7 +91,7 @@ static class Program
             default:
                 c["next"] = (0, n => Reward.NewRandomObject());
                 c["reload"] = (0, n => Reward.Recargar = true);
-                c["award"] = (1, n => awards[n[0]]());
+                c["award"] = (1, n => Click(GameObject.Find(Characters[n[0]] + "1"), awards[n[0]]));
                 c["credits"] = (0, n => Navigation.scenacambia5());
                 c["menu"] = (0, n => Navigation.scenacambia());
                 break;
@@ -100,6 +101,22 @@ static class Program
 
     static GameObject Option(int character, int option) =>
         Botons[character].transform.GetChild(Botons[character].transform.childCount - 1).GetChild(option).gameObject;
+
+    /// <summary>Opens character button N as the player would, then presses its sub-button, refusing
+    /// first when boton.Oculto would not show it: the second from estado 1, the third only as "pool".</summary>
+    static void Open(int character, int option, Action onClick)
+    {
+        var sub = Option(character, option);
+        if (option > 0 && (Botons[character].estado == 0 || option == 2 && sub.name != "pool")) throw new CannotPress();
+        Point(Shown(Botons[character].gameObject), true);
+        Click(sub, onClick);
+    }
+
+    /// <summary>A click reaches a button only while it is shown and, holding a Button, interactable.</summary>
+    static GameObject Shown(GameObject button) =>
+        button && button.activeInHierarchy && (button.GetComponent<Button>()?.interactable ?? true) ? button : throw new CannotPress();
+
+    class CannotPress : Exception { }
 
     /// <summary>The pointer moves onto the object (leaving the last one) and presses if asked.</summary>
     static void Point(GameObject target, bool press)
@@ -115,7 +132,7 @@ static class Program
 
     static void Click(GameObject button, Action onClick)
     {
-        Point(button, true);
+        Point(Shown(button), true);
         onClick();
     }
 

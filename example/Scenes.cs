@@ -191,6 +191,7 @@ public static class Scenes
         List.it = Enumerable.Range(1, 5).Select(i => Make("slot " + i, lteme).transform).ToArray();
         List.bt = Themes.Select(name => Add<Button>(Make(name + " theme", lteme))).ToArray();
         foreach (var b in List.bt) b.interactable = false;
+        List.bt[(int)Tema.clasico].interactable = true; // listeme.CargarProgreso never enables clasico
         List.imgbt = List.bt.Select(b => Add<Image>(b.gameObject)).ToArray();
         for (int i = 0; i < Themes.Length; i++) List.imgbt[i].sprite = Named(Themes[i] + " theme");
         List.img = Add<Image>(Make("chosen theme", lteme));
@@ -233,6 +234,7 @@ public static class Scenes
             var armature = Add<UnityArmatureComponent>(go);
             var star = Add<StarAnimation1>(go);
             if (i < 2) star.animacionn = armature;
+            star.OnMouse = c + "Intro1";
             return star;
         }).ToArray();
     }

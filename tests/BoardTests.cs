@@ -148,7 +148,7 @@ public class BoardTests : GameTest
     {
         Save(("Shima", 1));
         Load("juego");
-        Assert.Equal(new[] { true, true, false, false, false, false }, List.bt.Select(b => b.interactable));
+        Assert.Equal(new[] { true, true, false, false, true, false }, List.bt.Select(b => b.interactable));
         Assert.False(List.bt[0].gameObject.activeSelf);
         Assert.Equal(List.it, List.bt.Skip(1).Select(b => b.transform.parent));
         Assert.Equal("Nicole theme", List.img.sprite.name);

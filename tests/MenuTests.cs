@@ -203,7 +203,7 @@ public class MenuTests : GameTest
         Assert.Equal("NicoleIntro", Playing(Theme.animGameover));
 
         Load("PremiosNicole");
-        Assert.Equal(new[] { "squat", "squat", "squat", "squat" }, Reward.anim.Select(Playing));
+        Assert.Equal(new[] { "ShimaIntro1", "AnkhaIntro1", "NicoleIntro1", "MomoIntro1" }, Reward.anim.Select(Playing));
     }
 
     [Fact]

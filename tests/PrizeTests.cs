@@ -54,7 +54,7 @@ public class PrizeTests : GameTest
         Assert.Equal((2, 2), (Get("ShimaNEW"), Get("ShimaNEW2")));
         Assert.Equal(new[] { true, false, false, false }, Characters.Select(c => GameObject.Find(c + "1") != null));
         Assert.Single(Reward.objectPool, o => o.activeSelf);
-        Assert.Equal(("ShimaIntro2", "squat"), (Playing(Reward.anim[0]), Playing(Reward.anim[1])));
+        Assert.Equal(("ShimaIntro2", "AnkhaIntro1"), (Playing(Reward.anim[0]), Playing(Reward.anim[1])));
         Assert.True(Reward.titulos[1].activeSelf);
         Reward.NewRandomObject();
         Assert.Single(Reward.objectPool, o => o.activeSelf);
