@@ -97,14 +97,13 @@ public class GameController : MonoBehaviour
             Dificultad();
         }
 
-        // Pre-blocks number random tiles; a tile picked twice is blocked again, so fewer distinct
-        // tiles may end up blocked.
+        // Pre-blocks number distinct random tiles.
         for (int e = 0; e < number; e++)
         {
             int randomNumber = Random.Range(0, Entity.entity.allGrounds.Count);
             int contador = 0;
-            // Retries up to about ten times to land on a tile named "ground"; after that the last
-            // pick is used even if its name differs.
+            // Retries up to about ten times to land on a free tile named "ground"; after that the
+            // last pick is used even if its name differs.
             do
             {
                 randomNumber = Random.Range(0, Entity.entity.allGrounds.Count);
@@ -113,11 +112,10 @@ public class GameController : MonoBehaviour
                     Debug.Log("Rompe Ciclo");
                     break;
                 }
-            } while (Entity.entity.allGrounds[randomNumber].name != "ground");
+            } while (Entity.entity.allGrounds[randomNumber].name != "ground" || Entity.entity.allGrounds[randomNumber].blocked);
 
-            // Only rerolls while a tile is blocked, holds the entity and is touched at once; a
-            // tile meeting just one of these can still be chosen.
-            while (Entity.entity.allGrounds[randomNumber].blocked && Entity.entity.allGrounds[randomNumber].inEntity && Entity.entity.allGrounds[randomNumber].touched == true)
+            // Past that, rerolls while the tile is blocked, holds the entity or is touched.
+            while (Entity.entity.allGrounds[randomNumber].blocked || Entity.entity.allGrounds[randomNumber].inEntity || Entity.entity.allGrounds[randomNumber].touched == true)
             {
                 randomNumber = Random.Range(0, Entity.entity.allGrounds.Count);
             }

@@ -170,8 +170,8 @@ public class Ground : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks the free neighbour with the largest squared length of its position plus the entity
-    /// position, then clears the candidate list for the next step.
+    /// Picks the free neighbour farthest from the entity, then clears the candidate list for the
+    /// next step.
     /// </summary>
     private Transform GetFarInNoTouchedGrounds()
     {
@@ -181,7 +181,7 @@ public class Ground : MonoBehaviour
 
         foreach (Transform item in groundNotBlocked)
         {
-            Vector3 diff = item.position + direction;
+            Vector3 diff = item.position - direction;
             float sqrMagnitud = diff.sqrMagnitude;
 
             if (sqrMagnitud > maxSqrDistance)

@@ -58,14 +58,16 @@ public class cambio : MonoBehaviour
     }
 
     /// <summary>
-    /// While the counter is 3 or more, finaltres and DesMouse are reapplied every frame.
+    /// While the counter is 3 or more, finaltres is shown and DesMouse is started unless it already
+    /// plays.
     /// </summary>
     private void Update()
     {
         if(cambios >= 3)
         {
             imgfinal.sprite = finaltres;
-            animacionn.animation.Play(DesMouse);
+            if (animacionn.animation.lastAnimationName != DesMouse)
+                animacionn.animation.Play(DesMouse);
         }
     }
 

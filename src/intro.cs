@@ -13,8 +13,8 @@ public class intro : MonoBehaviour
     private int gatamomo;
 
     /// <summary>
-    /// Defaults differ from other scripts: Nicole, Shima and Ankha default to 1 but Momo to 0, so a
-    /// new save shows the first three.
+    /// Names use defaults of 1 for Nicole, Shima and Ankha but 0 for Momo; the fourth counts only
+    /// saved progress, so a new save shows the first three.
     /// </summary>
     void Start()
     {
@@ -26,7 +26,7 @@ public class intro : MonoBehaviour
         Debug.Log(gatanicole+","+gatashima + "," + gataankha+ "," + gatamomo);
 
         // The fourth animation is offered only once the first three are unlocked.
-        if (gatanicole > 0 && gatashima > 0 && gataankha > 0)
+        if (PlayerPrefs.GetInt("Nicole", 0) > 0 && PlayerPrefs.GetInt("Shima", 0) > 0 && PlayerPrefs.GetInt("Ankha", 0) > 0)
         {
             cantidad = 4;
         }

@@ -13,7 +13,8 @@ public class intro1 : MonoBehaviour
     private int gatamomo;
 
     /// <summary>
-    /// Same defaults as intro: first three default to 1, Momo to 0.
+    /// Same defaults as intro: first three default to 1, Momo to 0; the fourth counts only saved
+    /// progress.
     /// </summary>
     void Start()
     {
@@ -25,7 +26,7 @@ public class intro1 : MonoBehaviour
         Debug.Log(gatanicole+","+gatashima + "," + gataankha+ "," + gatamomo);
 
         // The fourth background is offered only once the first three are unlocked.
-        if (gatanicole > 0 && gatashima > 0 && gataankha > 0)
+        if (PlayerPrefs.GetInt("Nicole", 0) > 0 && PlayerPrefs.GetInt("Shima", 0) > 0 && PlayerPrefs.GetInt("Ankha", 0) > 0)
         {
             cantidad = 4;
         }

@@ -60,8 +60,6 @@ public class premios : MonoBehaviour
 
         Debug.Log(nicole.ToString() + "," + Sima.ToString() + "," + ankha.ToString() + "," + momo.ToString());
 
-        // cantidad bounds the reset loop over gampremios, so it must never exceed that array's
-        // length.
         if (nicole > 0 && Sima > 0 && ankha > 0)
         {
             cantidad = 4;
@@ -239,7 +237,7 @@ public class premios : MonoBehaviour
             lospremios.SetActive(true);
             gambikini.SetActive(false);
 
-            for (int a = 0; a < cantidad; a++)
+            for (int a = 0; a < gampremios.Length; a++)
             {
                 gampremios[a].SetActive(false);
                 gampremios[a].SetActive(false);

@@ -40,7 +40,7 @@ public class BoardTests : GameTest
                 tema.dificultad = level;
                 Load("juego");
                 Assert.InRange(Game.number, least, most);
-                Assert.InRange(Tiles.Values.Count(t => t.blocked), 1, Game.number);
+                Assert.Equal(Game.number, Tiles.Values.Count(t => t.blocked));
             }
     }
 
@@ -248,6 +248,23 @@ public class BoardTests : GameTest
         Cat.numberOfWay = 0;
         Click(FarFreeTile());
         Assert.Equal("Final Grounds", Cat.wayAvailablePoint.tag);
+    }
+
+    [Fact]
+    public void PathsHeadAwayFromTheCat()
+    {
+        Load("juego", 1.1f);
+        foreach (var t in Tiles.Values) t.blocked = false;
+        Tiles[(5, 5)].inEntity = false;
+        var spot = Tiles[(2, 5)];
+        spot.inEntity = true;
+        Cat.transform.position = spot.transform.position;
+        Cat.selectedBestWay.Clear();
+        Click(FarFreeTile());
+        var paths = new[] { Cat.bestWayList0, Cat.bestWayList1, Cat.bestWayList2, Cat.bestWayList3, Cat.bestWayList4, Cat.bestWayList5 };
+        Assert.Equal(6, paths.Count(p => p.Count > 0));
+        Assert.All(paths, p =>
+            Assert.True(Vector3.Distance(p[1].position, spot.transform.position) > Vector3.Distance(p[0].position, spot.transform.position)));
     }
 
     [Fact]

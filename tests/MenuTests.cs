@@ -121,6 +121,8 @@ public class MenuTests : GameTest
     [Fact]
     public void IntrosAppendProgressAndNeverRepeat()
     {
+        Load("MainMenu");
+        Assert.Equal((3, 3), (Intro.cantidad, Intro1.cantidad));
         Save(("Nicole", 2), ("Ankha", 0));
         Load("MainMenu");
         Assert.Equal(new[] { "NicoleIntro2", "ShimaIntro1", "AnkhaIntro0", "MomoIntro0" }, Intro.nombres);
@@ -133,7 +135,7 @@ public class MenuTests : GameTest
             Assert.InRange(Intro.gata, 0, 2);
             Assert.Equal(Intro.nombres[Intro.gata], Playing(Intro));
         }
-        Save(("Ankha", 1));
+        Save(("Shima", 1), ("Ankha", 1));
         Load("MainMenu");
         Assert.Equal((4, 4), (Intro.cantidad, Intro1.cantidad));
     }
