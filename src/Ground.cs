@@ -24,7 +24,7 @@ public class Ground : MonoBehaviour
         radius = 1f;
         // A zero-distance circle cast acts as an overlap query, finding neighbours within radius
         // 1.
-        groundsCols = Physics2D.CircleCastAll((Vector2)transform.position, radius, (Vector2)transform.forward, 0f, groundLayer);
+        groundsCols = Physics2D.CircleCastAll(transform.position, radius, transform.forward, 0f, groundLayer);
 
         foreach (RaycastHit2D item in groundsCols)
         {
@@ -50,7 +50,7 @@ public class Ground : MonoBehaviour
             return;
 
         check = true;
-        groundsCols = Physics2D.CircleCastAll((Vector2)transform.position, radius, (Vector2)transform.forward, 0f, groundLayer);
+        groundsCols = Physics2D.CircleCastAll(transform.position, radius, transform.forward, 0f, groundLayer);
         for (int i = 0; i < groundsCols.Length; i++)
         {
             if (!groundsCols[i].transform.GetComponent<Ground>().blocked && !groundsCols[i].transform.GetComponent<Ground>().inEntity)
@@ -59,8 +59,7 @@ public class Ground : MonoBehaviour
         // If no neighbour is free GetFarInNoTouchedGrounds returns null and the next line will
         // throw.
         bestWay = GetFarInNoTouchedGrounds();
-        Ground currentGround = this;
-        bestWay.GetComponent<Ground>().CheckingBestWayForGround(currentGround);
+        bestWay.GetComponent<Ground>().CheckingBestWayForGround(this);
     }
 
     /// <summary>
@@ -73,22 +72,21 @@ public class Ground : MonoBehaviour
             return;
 
         check = true;
-        Ground ground = groundInitial;
-        groundsCols = Physics2D.CircleCastAll((Vector2)transform.position, radius, (Vector2)transform.forward, 0f, groundLayer);
+        groundsCols = Physics2D.CircleCastAll(transform.position, radius, transform.forward, 0f, groundLayer);
         for (int i = 0; i < groundsCols.Length; i++)
         {
             if (groundsCols[i].transform.tag == "Final Grounds" && !groundsCols[i].transform.GetComponent<Ground>().blocked)
             {
                 isLast = true;
                 bestWay = groundsCols[i].transform;
-                ground.SendWayToEntity();
+                groundInitial.SendWayToEntity();
                 return;
             }
             if (!groundsCols[i].transform.GetComponent<Ground>().blocked && !groundsCols[i].transform.GetComponent<Ground>().inEntity)
                 groundNotBlocked.Add(groundsCols[i].transform);
         }
         bestWay = GetFarInNoTouchedGrounds();
-        bestWay.GetComponent<Ground>().CheckingBestWayForGround(ground);
+        bestWay.GetComponent<Ground>().CheckingBestWayForGround(groundInitial);
 
     }
 
@@ -177,11 +175,11 @@ public class Ground : MonoBehaviour
     {
         bestWay = null;
         float maxSqrDistance = float.NegativeInfinity;
-        Vector3 direction = Entity.entity.transform.position;
+        Vector3 entityPosition = Entity.entity.transform.position;
 
         foreach (Transform item in groundNotBlocked)
         {
-            Vector3 diff = item.position - direction;
+            Vector3 diff = item.position - entityPosition;
             float sqrMagnitud = diff.sqrMagnitude;
 
             if (sqrMagnitud > maxSqrDistance)
