@@ -68,8 +68,7 @@ public class Aleatore : MonoBehaviour
         }
 
         
-        int newIndex = UnityEngine.Random.Range(0, cantidad);
-        currentIndex = newIndex;
+        currentIndex = UnityEngine.Random.Range(0, cantidad);
         objectPool[currentIndex].SetActive(true);
 
 
@@ -138,8 +137,7 @@ public class Aleatore : MonoBehaviour
             objectPool[i].SetActive(false);
         }
 
-        int newIndex = UnityEngine.Random.Range(0, cantidad);
-        currentIndex = newIndex;
+        currentIndex = UnityEngine.Random.Range(0, cantidad);
 
         objectPool[currentIndex].SetActive(true);
 

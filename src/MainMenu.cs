@@ -230,9 +230,8 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     public void Jugar(int valor)
     {
-        int clase = valor;
-        tema.T2 = (Tema)clase;
-        tema.T = (Tema)clase; ;
+        tema.T2 = (Tema)valor;
+        tema.T = (Tema)valor;
         GameController.IniciarDificultad();
         SceneManager.LoadScene("juego");
     }
