@@ -30,19 +30,19 @@ public class botonespremio : MonoBehaviour
         Scene currentScene = SceneManager.GetActiveScene();
 
         // A missing key reads as 0, so a character with no saved medal keeps its button hidden.
-        bool DesactiareNicole = currentScene.name != "PremiosNicole" && PremioNicole1 != null && Medalla1 > 0;
-        bool DesactiareShima = currentScene.name != "PremiosShima" && PremioShima1 != null && Medalla2 > 0;
-        bool DesactiareAnkha = currentScene.name != "PremiosAnkha" && PremioAnkha1 != null && Medalla3 > 0;
-        bool DesactiareMomo = currentScene.name != "PremiosMomo" && PremioMomo1 != null && Medalla4 > 0;
+        bool ActivarNicole = currentScene.name != "PremiosNicole" && PremioNicole1 != null && Medalla1 > 0;
+        bool ActivarShima = currentScene.name != "PremiosShima" && PremioShima1 != null && Medalla2 > 0;
+        bool ActivarAnkha = currentScene.name != "PremiosAnkha" && PremioAnkha1 != null && Medalla3 > 0;
+        bool ActivarMomo = currentScene.name != "PremiosMomo" && PremioMomo1 != null && Medalla4 > 0;
 
         if (PremioNicole1 != null)
-            PremioNicole1.SetActive(DesactiareNicole);
+            PremioNicole1.SetActive(ActivarNicole);
         if (PremioShima1 != null)
-            PremioShima1.SetActive(DesactiareShima);
+            PremioShima1.SetActive(ActivarShima);
         if (PremioAnkha1 != null)
-            PremioAnkha1.SetActive(DesactiareAnkha);
+            PremioAnkha1.SetActive(ActivarAnkha);
         if (PremioMomo1 != null)
-            PremioMomo1.SetActive(DesactiareMomo);
+            PremioMomo1.SetActive(ActivarMomo);
     }
 
 }

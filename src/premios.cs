@@ -54,19 +54,19 @@ public class premios : MonoBehaviour
         int nicole = PlayerPrefs.GetInt("Nicole", 1);
         // Defaults here are 1 for the first three but 0 for Momo, so with no saved data the
         // gallery still lists four slots.
-        int Sima = PlayerPrefs.GetInt("Shima", 1);
+        int shima = PlayerPrefs.GetInt("Shima", 1);
         int ankha = PlayerPrefs.GetInt("Ankha", 1);
         int momo = PlayerPrefs.GetInt("Momo", 0);
 
-        Debug.Log(nicole.ToString() + "," + Sima.ToString() + "," + ankha.ToString() + "," + momo.ToString());
+        Debug.Log(nicole.ToString() + "," + shima.ToString() + "," + ankha.ToString() + "," + momo.ToString());
 
-        if (nicole > 0 && Sima > 0 && ankha > 0)
+        if (nicole > 0 && shima > 0 && ankha > 0)
         {
             cantidad = 4;
         }
 
         // Alternate intros need every character at exactly 2; a value of 3 does not count.
-        if (nicole == 2 && Sima == 2 && ankha == 2 && momo == 2)
+        if (nicole == 2 && shima == 2 && ankha == 2 && momo == 2)
         {
             bikiniintro = true;
         }
@@ -77,12 +77,12 @@ public class premios : MonoBehaviour
 
         //Guarda en un array los nivels de las gatas
         nicole = PlayerPrefs.GetInt("Nicole", 0);
-        Sima = PlayerPrefs.GetInt("Shima", 0);
+        shima = PlayerPrefs.GetInt("Shima", 0);
         ankha = PlayerPrefs.GetInt("Ankha", 0);
         momo = PlayerPrefs.GetInt("Momo", 0);
 
         ptosgata[0] = nicole;
-        ptosgata[1] = Sima;
+        ptosgata[1] = shima;
         ptosgata[2] = ankha;
         ptosgata[3] = momo;
 
@@ -111,7 +111,7 @@ public class premios : MonoBehaviour
             botintro[c].SetActive(bikiniintro);
         }
 
-        if (nicole > 0 && Sima > 0 && ankha > 0 && momo > 0)
+        if (nicole > 0 && shima > 0 && ankha > 0 && momo > 0)
         {
             botfinal.SetActive(true);
         }

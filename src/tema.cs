@@ -175,15 +175,15 @@ public class tema : MonoBehaviour
 
         imglisttema.sprite = sprbttema[(int)tm];
 
-        Vector3 eeee = Vector3.one;
+        Vector3 escala = Vector3.one;
 
         string tipo = "ficha";
 
         if (tm == Tema.pool)
         {
             tipo = "salvavidas1";
-            eeee.x = 0.47f;
-            eeee.y = 0.47f;
+            escala.x = 0.47f;
+            escala.y = 0.47f;
 
             gmnormal.SetActive(false);
             gmbikini.SetActive(true);
@@ -199,7 +199,7 @@ public class tema : MonoBehaviour
             gmbikini.SetActive(false);
             anim = ent.armature = gmnormal.GetComponent<UnityArmatureComponent>();
             ent.characterName = nombre[ent.characterNumber];
-            eeee.y = 0.9f;
+            escala.y = 0.9f;
         }
 
         if (tm == Tema.clasico)
@@ -222,7 +222,7 @@ public class tema : MonoBehaviour
             }
 
             
-            ent.allGrounds[a].transform.localScale = eeee;            
+            ent.allGrounds[a].transform.localScale = escala;            
         }
 
         anim.animation.Play(ent.characterName + "Stading", 1);
@@ -254,7 +254,7 @@ public class tema : MonoBehaviour
     //esta funcion cambia la petición de cual ground debe presentar al tocarlo y no hay corrutina de por medio
     public void GroundTocado(GameObject gr)
     {
-        Vector3 eeee = Vector3.one;
+        Vector3 escala = Vector3.one;
 
         string tipo = "ficha";
 
@@ -274,12 +274,12 @@ public class tema : MonoBehaviour
         if (tm == Tema.pool)
         {
             tipo = "salvavidas2";
-            eeee.x = 0.47f;
-            eeee.y = 0.47f;
+            escala.x = 0.47f;
+            escala.y = 0.47f;
         }
         else
         {
-            eeee.y = 0.9f;
+            escala.y = 0.9f;
         }
 
         gr.GetComponent<Animator>().Play(tipo);
