@@ -226,28 +226,28 @@ public class GameController : MonoBehaviour
         // gradodificultad stays in range.
         if (tema.T == Tema.Nicole &&  nicole==1)
         {
-            if ((tema.dificultad += 1 )== 4)
+            if ((tema.dificultad += 1) == gradodificultad.Length)
             {
                 tema.dificultad = 0;
             }
         }
         else if (tema.T == Tema.Shima&& shima == 1)
         {
-            if ((tema.dificultad += 1) == 4)
+            if ((tema.dificultad += 1) == gradodificultad.Length)
             {
                 tema.dificultad = 0;
             }
         }
         else if (tema.T == Tema.Anka&& ankha == 1)
         {
-            if ((tema.dificultad += 1) == 4)
+            if ((tema.dificultad += 1) == gradodificultad.Length)
             {
                 tema.dificultad = 0;
             }
         }
         else if (tema.T == Tema.Momo&& momo == 1)
         {
-            if ((tema.dificultad += 1) == 4)
+            if ((tema.dificultad += 1) == gradodificultad.Length)
             {
                 tema.dificultad = 0;
             }

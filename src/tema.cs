@@ -259,7 +259,7 @@ public class tema : MonoBehaviour
         string tipo = "ficha";
 
         // Character themes use "ficha2" for touched grounds; pool and clasico override it below.
-        if ((int)tm < 4)
+        if (tm < Tema.clasico)
         {
             tipo = "ficha2";
         }
