@@ -548,7 +548,6 @@ public class Entity : MonoBehaviour
         if(angle > 88 && angle < 92)
         {
             armature.transform.localScale = new Vector3(-size, size2, size);
-            armature.transform.localScale = new Vector3(-size, size2, size);
             armature.animation.Play(characterName + "LadoDerecha", 1);
             return;
         }

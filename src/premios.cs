@@ -240,7 +240,6 @@ public class premios : MonoBehaviour
             for (int a = 0; a < gampremios.Length; a++)
             {
                 gampremios[a].SetActive(false);
-                gampremios[a].SetActive(false);
             }
 
             gampremios[nbot].SetActive(gatas[nbot]);
